@@ -52,6 +52,7 @@ public class GamePlayUi : MonoBehaviour {
         }
 
         ObjectiveImage.gameObject.SetActive(true);
+        StartCoroutine (ObjectiveTextShow ());
         InputComponent = playerObj.GetComponent<InputControl>();//Getting FPSInput Component For Buttton Pressed
         // LevelSelected is 1-based; level 3 enables WaveSpawners[2].
         WaveSpawners[PlayerPrefs.GetInt ("LevelSelected") - 1].SetActive (true);
@@ -146,9 +147,9 @@ public class GamePlayUi : MonoBehaviour {
 	}
 
 	IEnumerator ObjectiveTextShow () {
-		// This reads "LevelNumber", not "LevelSelected", and is 1-based. It appends one letter
+		// It reads "LevelSelected", which is 1-based. It appends one letter
 		// every 0.05 s of scaled time, so it stalls while timeScale is 0.
-		foreach (char letter in ObjectiveString[PlayerPrefs.GetInt("LevelNumber") - 1].ToCharArray()) 
+		foreach (char letter in ObjectiveString[PlayerPrefs.GetInt("LevelSelected") - 1].ToCharArray()) 
 		{
 			ObjectiveText.text += letter;
 			yield return new WaitForSeconds (0.05f);
