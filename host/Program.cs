@@ -1,7 +1,4 @@
-// The host: plays the engine's part for the GamePlay scene on the stand-in engine.
-//   dotnet run --project host -- LEVEL COINS WORD...
-// LEVEL and COINS are the saved progress that the main menu leaves; each WORD is taken in turn
-// (see README.md), and one line of the scene's state is printed after it.
+// The host: plays the engine's part for the GamePlay scene on the stand-in engine (README.md).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,9 +89,7 @@ public static class Program {
 
 	static T Add<T> (string name, bool active = true) where T : Component, new () => Make (name, active).AddComponent<T> ();
 
-	// A button's method clicked by name, LevelComplete (as the last wave's end calls it), waitN
-	// (N seconds of frames), hitN (N hit points off the player, as an enemy does) or HIDETEXT (the
-	// help text's animation event); then one frame, or the GamePlay scene anew once it is loaded.
+	// Takes one word, then runs one frame, or builds the GamePlay scene anew once it is loaded.
 	public static void Do (string word) {
 		if (word.StartsWith ("wait"))
 			for (int frame = int.Parse (word.Substring (4)) * FramesPerSecond; frame > 1; frame--)
@@ -123,7 +118,6 @@ public static class Program {
 			"input: " + string.Join (" ", typeof (InputControl).GetFields (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where (flag => (bool)flag.GetValue (input)).Select (flag => flag.Name)),
 			"objective \"" + ui.ObjectiveText.text + "\"",
 			"card y " + named ("WildCardImage").transform.position.y + " " + named ("CardPanelBtn").GetComponent<Image> ().sprite.name,
-			"player at " + ui.playerObj.transform.position + ", health texts " + (named ("HealthText2").GetComponent<GUIText> ().enabled ? "on" : "off"),
 			"soldiers at: " + string.Join (" ", Engine.objects.Where (go => go.name == "Assistance(Clone)").Select (go => go.transform.position)),
 			"scene " + SceneManager.loadedScene + ", LevelSelected " + PlayerPrefs.GetInt ("LevelSelected") + ", LevelInfo " + PlayerPrefs.GetInt ("LevelInfo"),
 			"ad " + AdsManager.instance.lastRequest + ", scores " + LeaderBoardSubmit.Instance.scoresSubmitted + ", clicks " + SoundManager.instance.ButtonClickSound.played);

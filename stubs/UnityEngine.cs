@@ -150,7 +150,6 @@ namespace UnityEngine {
 	}
 
 	public struct Quaternion {
-		public float x, y, z, w;
 	}
 
 	public class Sprite : Object {
