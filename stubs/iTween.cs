@@ -38,7 +38,7 @@ public class iTween : MonoBehaviour {
 		enabled = elapsed < time;
 	}
 
-	// A drop, then three bounces of a quarter of the height before each.
+	// A drop, then three bounces, each a quarter the height of the one before.
 	static float Bounce (float t) {
 		const float k = 7.5625f;
 		if (t < 1 / 2.75f)
