@@ -20,7 +20,7 @@ public class GamePlayUi : MonoBehaviour {
 	public GameObject Points, Assistance;
 	public Button LaserBtn, AssistanceBtn;
 	public string[] ObjectiveString;
-	private bool isEmpty = true, isDead = true;
+	private bool isEmpty = true, isAlive = true;
 
 
 	public GameObject[] PlayerSpawnPoints;
@@ -177,11 +177,10 @@ public class GamePlayUi : MonoBehaviour {
 
 
 
-		// isDead starts true and is cleared on the first death frame, so the fail panel and the
-		// pause happen only once.
-		if (playerObj.GetComponent<FPSPlayer>().hitPoints <= 0 && isDead) {
+		// isAlive is cleared on the first death frame, so the fail panel and the pause happen only once.
+		if (playerObj.GetComponent<FPSPlayer>().hitPoints <= 0 && isAlive) {
 
-			isDead = false;
+			isAlive = false;
 			LevelFailImage.gameObject.SetActive (true);
 			Time.timeScale = 0;
 
